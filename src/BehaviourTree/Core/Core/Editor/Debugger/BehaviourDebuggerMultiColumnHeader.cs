@@ -1,0 +1,9 @@
+using System;
+
+namespace BehaviourTreeCore.Editor.Debugger
+{
+    [Serializable]
+    public class BehaviourDebuggerMultiColumnHeader
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BehaviourTreeCore
+{
+    public interface IBehaviourTreeUser
+    {
+        BehaviourTree GetBehaviourTree();
+    }
+}

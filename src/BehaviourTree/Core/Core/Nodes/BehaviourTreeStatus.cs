@@ -1,0 +1,4 @@
+namespace AI
+{
+    public enum BehaviourTreeStatus { Running, Success, Failure };
+}

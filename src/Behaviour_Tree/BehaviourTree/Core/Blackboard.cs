@@ -1,0 +1,6 @@
+namespace BehaviourTreeCore
+{
+    public class Blackboard
+    {
+    }
+}
