@@ -185,13 +185,16 @@ namespace BehaviourTreeCore.Tests
         [Fact]
         public void DebugModeNodeLogsChildStatuses()
         {
+            var inner = new DebugSequence { Name = "inner" };
+            inner.AddAction(Walk);
             var root = new DebugSequence();
-            root.AddAction(Walk);
+            root.AddSequence(inner);
             var tree = new GameTree(null, root);
 
             var output = Capture(false, tree.Tick);
 
-            Assert.Contains(" Depth : 1 Name : Walk status - Success", output);
+            Assert.Contains(" Depth : 1 Name : inner status - Success", output);
+            Assert.Contains(" Depth : 2 Name : Walk status - Success", output);
         }
 
         [Fact]

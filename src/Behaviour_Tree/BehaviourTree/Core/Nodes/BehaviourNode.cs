@@ -9,7 +9,8 @@ namespace BehaviourTreeCore.Nodes
 
         protected abstract BehaviourTreeStatus OnTick();
         public string Name { get; set; }
-        public BehaviourTree BehaviourTree { get; private set; }
+        private BehaviourTree behaviourTree;
+        public BehaviourTree BehaviourTree { get => behaviourTree ?? Parent?.BehaviourTree; private set => behaviourTree = value; }
         public BehaviourNode Parent { get; private set; }
         public BehaviourTreeStatus CurrentStatus { get; private set; }
 
