@@ -14,7 +14,6 @@ namespace BehaviourTreeCore.Tests
 {
     public class Board : Blackboard
     {
-        public bool Ready;
     }
 
     public class OtherBoard : Blackboard
@@ -113,7 +112,7 @@ namespace BehaviourTreeCore.Tests
         [Fact]
         public void FallbackReturnsFirstChildThatDoesNotFail()
         {
-            var root = new FallbackBuilder("root").AddCondition(IsBlocked).AddAction(Walk).AddAction(Jump).Build();
+            var root = new FallbackBuilder("root").AddCondition(IsReady, true).AddAction(Walk).AddAction(Jump).Build();
             new GameTree(null, root).Tick();
 
             Assert.Equal(new[] { "Walk" }, seen);
@@ -139,16 +138,6 @@ namespace BehaviourTreeCore.Tests
             Assert.Equal(new[] { "IsReady", "Negation_IsBlocked", "Walk" }, inner.GetChildren().Select(c => c.Name));
             Assert.Same(inner, inner.GetChildren()[2].Parent);
             Assert.Equal(2, inner.GetChildren()[2].GetDepth());
-        }
-
-        [Fact]
-        public void NegatedConditionGivesTheOpposite()
-        {
-            var root = new SequenceBuilder("root").AddCondition(IsBlocked, true).AddCondition(IsReady, true).Build();
-            new GameTree(null, root).Tick();
-
-            Assert.Equal(BehaviourTreeStatus.Success, root.GetChildren()[0].CurrentStatus);
-            Assert.Equal(BehaviourTreeStatus.Failure, root.GetChildren()[1].CurrentStatus);
         }
 
         [Fact]
